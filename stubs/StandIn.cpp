@@ -7,7 +7,6 @@
 // StandIn.targets; its state is one per process.
 #include <nlohmann/json.hpp>
 #include <cstdio>
-#include <cstdlib>
 #include <cstring>
 #include <fstream>
 #include <functional>
