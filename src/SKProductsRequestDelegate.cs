@@ -39,6 +39,6 @@ namespace TELREVIK.iOS.Native.StoreKit {
 /// Invoked from the callback cache with named arguments; "request" and "response" carry uuids that
 /// are turned back into wrappers before the typed callback runs.
 /// </summary>
-private static object _set__productsRequest_didReceiveResponse__handler_value_callback(System.Delegate _callbackGeneric, System.Collections.Generic.Dictionary<string, object> args) { System.Action<SKProductsRequest,SKProductsResponse> _callback = _callbackGeneric as System.Action<SKProductsRequest,SKProductsResponse>; SKProductsRequest param_0 = _ObjectCache._Create(typeof(SKProductsRequest), args["request"] as string) as SKProductsRequest; SKProductsResponse param_1 = _ObjectCache._Create(typeof(SKProductsResponse), args["response"] as string) as SKProductsResponse; _callback(param_0,param_1); return null; }
+private static object _set__productsRequest_didReceiveResponse__handler_value_callback(System.Delegate _callbackGeneric, System.Collections.Generic.Dictionary<string, object> args) { System.Action<SKProductsRequest,SKProductsResponse> _callback = _callbackGeneric as System.Action<SKProductsRequest,SKProductsResponse>; SKProductsRequest request = _ObjectCache._Create(typeof(SKProductsRequest), args["request"] as string) as SKProductsRequest; SKProductsResponse response = _ObjectCache._Create(typeof(SKProductsResponse), args["response"] as string) as SKProductsResponse; _callback(request,response); return null; }
     }
 }
