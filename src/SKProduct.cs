@@ -59,7 +59,7 @@ namespace TELREVIK.iOS.Native.StoreKit {
         /// The native side returns a double, which is converted to decimal; a value a double cannot
         /// hold exactly keeps the double's rounding.
         /// </summary>
-        public virtual decimal price { get { return (decimal)System.Convert.ChangeType( UP_SKProduct_get_price(this.Uuid), typeof(decimal) ); } }
+        public virtual decimal price { get { return (decimal)UP_SKProduct_get_price(this.Uuid); } }
 
         /// <summary>
         /// Wrapped through _ObjectCache from the uuid the native side returns; localizedPrice

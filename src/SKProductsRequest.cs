@@ -104,7 +104,7 @@ namespace TELREVIK.iOS.Native.StoreKit {
             // accessors.
             get { string uuid = UP_SKProductsRequest_get_delegate(this.Uuid); return _ObjectCache._Create(typeof(SKProductsRequestDelegate), uuid) as SKProductsRequestDelegate; }
             // Null is sent as an empty string, which clears the native delegate.
-            set { UP_SKProductsRequest_set_delegate(this.Uuid, value == null ? "" : ((_IosBaseClass)value).Uuid); }
+            set { UP_SKProductsRequest_set_delegate(this.Uuid, value == null ? "" : value.Uuid); }
         }
 
         //

@@ -69,7 +69,7 @@ namespace TELREVIK.iOS.Native.StoreKit {
         public virtual SKRequestDelegate Delegate {
             get { string uuid = UP_SKRequest_get_delegate(this.Uuid); return _ObjectCache._Create(typeof(SKRequestDelegate), uuid) as SKRequestDelegate; }
             // Null is sent as an empty string to clear the native delegate.
-            set { UP_SKRequest_set_delegate(this.Uuid, value == null ? "" : ((_IosBaseClass)value).Uuid); }
+            set { UP_SKRequest_set_delegate(this.Uuid, value == null ? "" : value.Uuid); }
         }
 
         // Public Instance Methods

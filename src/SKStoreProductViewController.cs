@@ -38,8 +38,7 @@ namespace TELREVIK.iOS.Native.StoreKit
 
 		public SKStoreProductViewController () : base(_newHelper)
 		{
-			string uuid;
-			uuid = UP_NSObject_alloc_init("SKStoreProductViewController");
+			string uuid = UP_NSObject_alloc_init("SKStoreProductViewController");
 			// A null or empty uuid from allocation leaves this wrapper without a native object.
 			if (uuid != null && uuid.Length > 0)
 			{
@@ -101,14 +100,12 @@ namespace TELREVIK.iOS.Native.StoreKit
 		// Properties
 		public virtual SKStoreProductViewControllerDelegate Delegate {
 			get {
-				string uuid;
-				uuid = UP_SKStoreProductViewController_get_delegate(Uuid);
+				string uuid = UP_SKStoreProductViewController_get_delegate(Uuid);
 				return _ObjectCache._Create(typeof(SKStoreProductViewControllerDelegate), uuid) as SKStoreProductViewControllerDelegate;
 			}
 			set {
-				// The value must derive from _IosBaseClass; null clears the native delegate with
-				// an empty string.
-				UP_SKStoreProductViewController_set_delegate(Uuid, value != null ? (value as _IosBaseClass).Uuid : "");
+				// Null clears the native delegate with an empty string.
+				UP_SKStoreProductViewController_set_delegate(Uuid, value != null ? value.Uuid : "");
 			}
 		}
 
